@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public enum ACTION {
+	MOVE,
+	ROTATION,
+	SCALE
+}
+
+public enum INTERACTION {
+	CLICK,
+	NEXT
+}
+
+/// <summary>
+/// How a repeating action plays: once, repeated, or back and forth.
+/// </summary>
+public enum LOOPTYPE {
+	none,
+	loop,
+	pingpong
+}
