@@ -8,7 +8,8 @@ public enum ACTION {
 
 public enum INTERACTION {
 	CLICK,
-	NEXT
+	NEXT,
+	ENABLE	// starts by itself each time its object is enabled
 }
 
 /// <summary>

@@ -107,11 +107,14 @@ public class AdFrescaXml{
 	}
 	
 	/// <summary>
-	/// The file at txtPath must already exist. RemoveAll also clears attributes on the root, then
-	/// both keys are written in IOS, ANDROID order.
+	/// Makes the folders and the empty file first where they are missing. RemoveAll also clears
+	/// attributes on the root, then both keys are written in IOS, ANDROID order.
 	/// </summary>
 	public static void SaveXmlFile(string IOSKey, string ANDROIDKey)
 	{
+		CheckDirectory();
+		CheckFile();
+		
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
 		doc.Load(txtPath);

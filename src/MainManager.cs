@@ -70,9 +70,8 @@ public class MainManager : MonoSingleton<MainManager> {
 		RotateArmLeft [1].looptype = LOOPTYPE.none;
 		
 		RotateArmHand_L [1].Amount = 0f;
-		// The hand also undoes the arm's angle, since it moves with the arm; e.g. hand 30 and arm
-		// 40 give Amount -70.
-		RotateArmHand_L [0].Amount = -(Hand_Left_Hand.transform.localEulerAngles.z) - Hand_Left.transform.localEulerAngles.z;
+		// The hand turns back by its own angle, which is measured from the arm.
+		RotateArmHand_L [0].Amount = -(Hand_Left_Hand.transform.localEulerAngles.z);
 		RotateArmHand_L [0].fTime = 0.2f;
 		RotateArmHand_L [1].looptype = LOOPTYPE.none;
 
@@ -85,14 +84,13 @@ public class MainManager : MonoSingleton<MainManager> {
 		Hand_Right_Hand.Stop ();
 
 		RotateArmRight [1].Amount = 0f;
-		// Unlike the left side, these amounts are positive z angles, so the right arm turns the
-		// other way to return.
-		RotateArmRight [0].Amount = Hand_Right.transform.localEulerAngles.z;
+		// As on the left side, each part turns back by its own z angle.
+		RotateArmRight [0].Amount = -Hand_Right.transform.localEulerAngles.z;
 		RotateArmRight [0].fTime = 0.2f;
 		RotateArmRight [1].looptype = LOOPTYPE.none;
 		
 		RotateArmHand_R [1].Amount = 0f;
-		RotateArmHand_R [0].Amount = Hand_Right_Hand.transform.localEulerAngles.z + Hand_Right.transform.localEulerAngles.z;
+		RotateArmHand_R [0].Amount = -(Hand_Right_Hand.transform.localEulerAngles.z);
 		RotateArmHand_R [0].fTime = 0.2f;
 		RotateArmHand_R [1].looptype = LOOPTYPE.none;
 
@@ -109,6 +107,8 @@ public class MainManager : MonoSingleton<MainManager> {
 		ScreenX = Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0)).x - 3;
 
 		AdFrescaManager.AdFrescaStartSession();
+
+		MonoSingleton<AndroidQuitMessage>.inst.Create();
 	}
 
 	void Start() {

@@ -41,6 +41,13 @@ public class ObjectMove : MonoBehaviour {
         // Cached so SuchTag can restore the slide target after UpItem has pointed it back at the
         // start.
         EndPos = BGInit.vMoveTargetPosition;
+
+        BGObject.OnReleaseUIItem += UpItem;
+    }
+
+    void OnDisable()
+    {
+        BGObject.OnReleaseUIItem -= UpItem;
     }
 
     void UpItem(tk2dUIItem Obj)
