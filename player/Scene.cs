@@ -289,7 +289,7 @@ public static class Scene
 		suchScript.SuchItem = Clip("such", 0.5f);
 
 		// The scenery the parts hide behind: props slide aside, leaves rustle.
-		float[,] spots = { { -20, -5 }, { 5, -8 }, { 22, -4 }, { -27, 8 }, { 2, 10 } };
+		float[,] spots = { { -20, -5 }, { 5, -8 }, { 22, -4 }, { -30, 8 }, { 12, 10 } };
 		string[] props = { "Tree", "Rock", "Box" };
 		for (int i = 0; i < 3; i++)
 		{
@@ -394,9 +394,10 @@ public static class Scene
 		// Feeding: each visit spawns the drinks from the prefab.
 		GameObject drinks = Obj("Drinks", null, 0, 0, 0);
 		string[] drinkNames = { "can", "bottle", "can" };
+		float[,] drinkSpots = { { -25, -13 }, { -5, -13 }, { 12, 10 } };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject drink = Obj(drinkNames[i], drinks.transform, i * 20 - 25, -13, 130, true, "Eat");
+			GameObject drink = Obj(drinkNames[i], drinks.transform, drinkSpots[i, 0], drinkSpots[i, 1], 130, true, "Eat");
 			Sprite(drink, drinkNames[i] + "01");
 			Button(drink, null, "", 4, 6);
 			Audio(drink, Clip("pick", 0.3f));

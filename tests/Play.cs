@@ -106,6 +106,12 @@ public static class Play
 	// Each drink held at the mouth until it is empty, then the thank-you to its end.
 	public static void Feed()
 	{
+		foreach (EatItem drink in Drinks)
+		{
+			Down(drink.transform.position);
+			Up();
+		}
+		Wait(1f);
 		foreach (EatItem drink in Drinks) Drag(drink.transform.position, Fix.mouse.transform.position - Vector3.up * 5f, 3.3f);
 		Wait(3f);
 	}
