@@ -61,6 +61,11 @@ public static class Play
 		Up();
 	}
 
+	public static void Until(System.Func<bool> done)
+	{
+		for (int i = 0; i < 60 * 30 && !done(); i++) Host.Step();
+	}
+
 	public static int Count(string line) { return Lines.Count(l => l == line); }
 
 	public static Transform Child(GameObject go, string name) { return go.transform.FindChild(name); }
@@ -136,7 +141,7 @@ public static class Play
 	public static void Repair()
 	{
 		foreach (Transform piece in Damage.Where(d => d.gameObject.activeSelf)) Drag(Tool(piece.tag).position, piece.position, 1.3f);
-		Wait(4.6f);
+		Until(() => MainManager.inst.GameScene.activeSelf);
 	}
 
 	// Holds the pointer until the flight ends one way or the other.
@@ -144,7 +149,7 @@ public static class Play
 	{
 		Wait(1.5f);
 		Host.Pointer(640, 360, true);
-		for (int i = 0; i < 60 * 20 && MainManager.inst.GameScene.activeSelf; i++) Host.Step();
+		Until(() => !MainManager.inst.GameScene.activeSelf);
 		Up();
 	}
 
@@ -155,7 +160,7 @@ public static class Play
 		{
 			foreach (UFOAttachItem fin in fins.Where(f => f.target.gameObject.activeSelf)) Drag(fin.transform.position, fin.target.position - Vector3.up * 3f);
 		}
-		Wait(4.6f);
+		Until(() => MainManager.inst.GameScene.activeSelf);
 	}
 
 	// From the start through a crash, the crash repair and a second flight to the top.

@@ -379,14 +379,13 @@ namespace UnityEngine
 			}
 			Dictionary<long, Collider[]> before = touching;
 			touching = now;
+			foreach (KeyValuePair<long, Collider[]> pair in before)
+			{
+				if (!now.ContainsKey(pair.Key)) Message(pair.Value, "OnTriggerExit");
+			}
 			foreach (KeyValuePair<long, Collider[]> pair in now)
 			{
 				Message(pair.Value, before.ContainsKey(pair.Key) ? "OnTriggerStay" : "OnTriggerEnter");
-			}
-			foreach (KeyValuePair<long, Collider[]> pair in before)
-			{
-				Collider[] p = pair.Value;
-				if (!now.ContainsKey(pair.Key) && p[0].Live && p[1].Live) Message(p, "OnTriggerExit");
 			}
 		}
 
