@@ -5,7 +5,8 @@ using UnityEngine;
 /// when played, once, repeated or back and forth (looptype). fEndTime ends a repeating play after
 /// that many seconds; -1 keeps it going until Stop.
 /// </summary>
-public abstract class ActionScript : MonoBehaviour {
+public abstract class ActionScript : MonoBehaviour
+{
 	public float fTime = 1f;
 	public LOOPTYPE looptype = LOOPTYPE.none;
 	public float fEndTime = -1f;
@@ -16,7 +17,8 @@ public abstract class ActionScript : MonoBehaviour {
 	float fDone;
 	int nCycle;
 
-	public void Play() {
+	public void Play()
+	{
 		fTimer = 0f;
 		fDone = 0f;
 		nCycle = 0;
@@ -24,7 +26,8 @@ public abstract class ActionScript : MonoBehaviour {
 		isPlay = true;
 	}
 
-	public void Stop() {
+	public void Stop()
+	{
 		isPlay = false;
 	}
 
@@ -34,28 +37,33 @@ public abstract class ActionScript : MonoBehaviour {
 	// Moves the object on from progress 'from' to progress 'to' (0 is the start, 1 the end).
 	protected abstract void Apply(float from, float to);
 
-	void Update() {
+	void Update()
+	{
 		if (!isPlay) return;
 
 		fTimer += Time.deltaTime;
 		float t = fTime > 0f ? fTimer / fTime : 1f;
 		float p;
 
-		if (looptype == LOOPTYPE.none) {
+		if (looptype == LOOPTYPE.none)
+		{
 			p = Mathf.Clamp01(t);
 			if (t >= 1f) isPlay = false;
 		}
-		else if (looptype == LOOPTYPE.loop) {
+		else if (looptype == LOOPTYPE.loop)
+		{
 			int cycle = (int)t;
 			p = t - cycle;
-			if (cycle > nCycle) {
+			if (cycle > nCycle)
+			{
 				// A new round starts from the beginning again.
 				Apply(fDone, 1f);
 				fDone = 0f;
 				nCycle = cycle;
 			}
 		}
-		else {
+		else
+		{
 			float m = t % 2f;
 			p = m <= 1f ? m : 2f - m;
 		}

@@ -5,7 +5,8 @@ using UnityEngine;
 /// object's own local values, taken when it first wakes or acts. With interaction ENABLE the
 /// actions start again from there by themselves each time the object is enabled.
 /// </summary>
-public class InterActionController : MonoBehaviour {
+public class InterActionController : MonoBehaviour
+{
 	public INTERACTION interaction = INTERACTION.CLICK;
 
 	public Vector3 InitPosition;
@@ -13,27 +14,34 @@ public class InterActionController : MonoBehaviour {
 	Quaternion InitRotation;
 	bool bInit;
 
-	public bool isPlay {
-		get {
-			foreach (ActionScript action in GetComponents<ActionScript>()) {
+	public bool isPlay
+	{
+		get
+		{
+			foreach (ActionScript action in GetComponents<ActionScript>())
+			{
 				if (action.isPlay) return true;
 			}
 			return false;
 		}
 	}
 
-	void Awake() {
+	void Awake()
+	{
 		TakeInit();
 	}
 
-	void OnEnable() {
-		if (interaction == INTERACTION.ENABLE) {
+	void OnEnable()
+	{
+		if (interaction == INTERACTION.ENABLE)
+		{
 			InitAction();
 			Action();
 		}
 	}
 
-	void TakeInit() {
+	void TakeInit()
+	{
 		if (bInit) return;
 		bInit = true;
 		InitPosition = transform.localPosition;
@@ -41,21 +49,26 @@ public class InterActionController : MonoBehaviour {
 		InitRotation = transform.localRotation;
 	}
 
-	public void Action() {
+	public void Action()
+	{
 		TakeInit();
-		foreach (ActionScript action in GetComponents<ActionScript>()) {
+		foreach (ActionScript action in GetComponents<ActionScript>())
+		{
 			action.Play();
 		}
 	}
 
-	public void Stop() {
+	public void Stop()
+	{
 		TakeInit();
-		foreach (ActionScript action in GetComponents<ActionScript>()) {
+		foreach (ActionScript action in GetComponents<ActionScript>())
+		{
 			action.Stop();
 		}
 	}
 
-	public void InitAction() {
+	public void InitAction()
+	{
 		Stop();
 		transform.localPosition = InitPosition;
 		transform.localScale = InitScale;

@@ -197,13 +197,13 @@ public class ExtrasTests
 		Play.ToFixScene();
 		BG_Offset sky = main.SkyBG.GetComponent<BG_Offset>();
 		Play.Wait(5f);
-		float offset = main.SkyBG.renderer.material.mainTextureOffset.x;
+		float offset = sky.renderer.material.mainTextureOffset.x;
 		Play.Wait(3f);
-		Assert.Equal(offset + 0.3f, main.SkyBG.renderer.material.mainTextureOffset.x, 2);
+		Assert.Equal(offset + 0.3f, sky.renderer.material.mainTextureOffset.x, 2);
 		Play.Wait(5f);
-		Assert.True(main.SkyBG.renderer.material.mainTextureOffset.x < offset);
+		Assert.True(sky.renderer.material.mainTextureOffset.x < offset);
 		sky.ResetOffset();
-		Assert.Equal(0f, main.SkyBG.renderer.material.mainTextureOffset.x);
+		Assert.Equal(0f, sky.renderer.material.mainTextureOffset.x);
 
 		Vector3 corner = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		foreach (Transform star in main.SpaceBG.GetComponent<StarPos>().BG_Star)

@@ -67,7 +67,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get { return (float)(Host.frame / 60.0); } }
-		public static int frameCount { get { return Host.frame; } }
 	}
 
 	public static class Input
@@ -99,7 +98,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Host.Report(message.ToString()); }
 		public static void LogWarning(object message) { Host.Report("warning: " + message); }
-		public static void LogError(object message) { Host.Report("error: " + message); }
 	}
 
 	public class TextAsset : Object

@@ -274,19 +274,6 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.children) MarkDestroyed(t.gameObject);
 		}
 
-		internal static void DestroyComponent(Component c)
-		{
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && mb.onEnableCalled)
-			{
-				mb.onEnableCalled = false;
-				mb.StopAllCoroutines();
-				Call(mb, "OnDisable");
-			}
-			c.gameObject.components.Remove(c);
-			c.destroyed = true;
-		}
-
 		// Copies a hierarchy with its components; references into the copied hierarchy point at
 		// the copies.
 		internal static GameObject Clone(GameObject source)

@@ -29,20 +29,9 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static Object Instantiate(Object original)
-		{
-			Component component = original as Component;
-			GameObject source = component != null ? component.gameObject : (GameObject)original;
-			GameObject copy = Host.Clone(source);
-			return component != null ? copy.components[source.components.IndexOf(component)] : copy;
-		}
+		public static Object Instantiate(Object original) { return Host.Clone((GameObject)original); }
 
-		public static void Destroy(Object obj)
-		{
-			GameObject go = obj as GameObject;
-			if (go != null) Host.Destroy(go);
-			else if (obj is Component) Host.DestroyComponent((Component)obj);
-		}
+		public static void Destroy(Object obj) { Host.Destroy((GameObject)obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -80,7 +69,6 @@ namespace UnityEngine
 		public readonly Transform transform;
 
 		public GameObject(string name) : this(name, true) { }
-		public GameObject() : this("New Game Object") { }
 
 		internal GameObject(string name, bool root)
 		{
@@ -143,8 +131,6 @@ namespace UnityEngine
 		}
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		// Calls the named method on every script of this object; one that returns IEnumerator runs
 		// as a coroutine under its method's name.
