@@ -51,7 +51,7 @@ public static class AdMobAndroid
 
 	public static void destroyBanner()
 	{
-		if (banner != null) Host.Report("banner removed");
+		if (banner != null) Host.Report("banner removed " + banner);
 		banner = null;
 	}
 }

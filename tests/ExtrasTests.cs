@@ -44,7 +44,7 @@ public class ExtrasTests
 		Play.Start();
 		Play.ToEnding();
 		Play.Wait(5.5f);
-		string[] banners = Play.Lines.Where(l => l.StartsWith("banner")).Select(l => l.Substring(7)).ToArray();
+		string[] banners = Play.Lines.Where(l => l.StartsWith("banner")).Select(l => l.StartsWith("banner removed") ? "removed" : l.Substring(7)).ToArray();
 		string top = "SmartBanner TopCenter", bottom = "SmartBanner BottomCenter", gone = "removed";
 		Assert.Equal(new[] { top, gone, top, gone, bottom, gone, top, gone, bottom, gone, top }, banners);
 		AdMobPluginManager.CreateAdmobBigSize();

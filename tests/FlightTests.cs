@@ -47,7 +47,7 @@ public class FlightTests
 		Play.Up();
 		Assert.Equal(home, welder.position);
 
-		foreach (Transform piece in Play.Damage.Where(d => d.gameObject.activeSelf)) Play.Drag(Play.Tool(piece.tag).position, piece.position, 1.3f);
+		foreach (Transform piece in Play.Damage.Where(d => d.gameObject.activeSelf)) Play.Drag(Play.Tool(piece.tag).position, piece.position, 1.5f);
 		Assert.Null(AdMobAndroid.banner);
 		Assert.True(repair.BodyLight.activeSelf);
 		Assert.Same(repair.tUFO.transform, main.FixRobot.parent);

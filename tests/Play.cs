@@ -140,7 +140,7 @@ public static class Play
 	// Each piece left is worked with its own tool until it hides, then the launch.
 	public static void Repair()
 	{
-		foreach (Transform piece in Damage.Where(d => d.gameObject.activeSelf)) Drag(Tool(piece.tag).position, piece.position, 1.3f);
+		foreach (Transform piece in Damage.Where(d => d.gameObject.activeSelf)) Drag(Tool(piece.tag).position, piece.position, 1.5f);
 		Until(() => MainManager.inst.GameScene.activeSelf);
 	}
 

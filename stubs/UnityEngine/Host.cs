@@ -25,6 +25,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
 		static int pendingLevel = -1;
+		static float fixedTime;
 
 		public static void Report(string line)
 		{
@@ -44,6 +45,7 @@ namespace UnityEngine
 			timers.Clear();
 			touching.Clear();
 			frame = 0;
+			fixedTime = 0;
 			quit = false;
 			pendingLevel = -1;
 			Input.Release();
@@ -96,7 +98,8 @@ namespace UnityEngine
 					Call(mb, "Start");
 				}
 			}
-			Triggers();
+			// Physics steps every fixedDeltaTime of game time, before Update.
+			for (; fixedTime <= Time.time + 1e-4f; fixedTime += Time.fixedDeltaTime) Triggers();
 			foreach (MonoBehaviour mb in Behaviours())
 			{
 				if (mb.started && Live(mb)) Call(mb, "Update");
