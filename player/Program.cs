@@ -67,7 +67,8 @@ public static class Program
 				Pointer(words, false);
 				break;
 			case "key":
-				Host.PressKey(KeyCode.Escape);
+				if (words.Length < 2 || words[1] != "escape") Console.WriteLine("unknown key");
+				else Host.PressKey(KeyCode.Escape);
 				Host.Step();
 				break;
 			case "alert":
