@@ -408,13 +408,13 @@ public static class Scene
 	}
 
 	// A part variant: named as Robot_FIX's children are looked up, tagged Robot, draggable onto its
-	// outline.
+	// outline. It is built where it stands on the robot (Robot_FIX is at z 200).
 	static Transform Part(int slot, int variant, Transform parent, Transform target, Camera uiCamera)
 	{
 		string[] names = { "ARM_LEFT", "ARM_RIGHT", "Head", "Body", "Foot" };
 		float[] x = { -7, 7, 0, 0, 0 };
 		float[] y = { 2, 2, 9, 1, -7 };
-		GameObject part = Obj(names[slot], parent, x[slot], y[slot], 180, true, "Robot");
+		GameObject part = Obj(names[slot], parent, x[slot], y[slot], -20, true, "Robot");
 		Box(part, 6, 6);
 		Add<tk2dUIItem>(part);
 		Audio(part, Clip("attach", 0.5f));

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Plays all action scripts of its object together. InitPosition and InitScale start as the
-/// object's own local values, taken when it first wakes or acts. With interaction ENABLE the
-/// actions start again from there by themselves each time the object is enabled.
+/// object's own local values, taken when it first wakes or acts. Each time its object is enabled
+/// it goes back to that pose, so a scene entered again starts as it did; with interaction ENABLE
+/// the actions then start by themselves.
 /// </summary>
 public class InterActionController : MonoBehaviour
 {
@@ -33,9 +34,9 @@ public class InterActionController : MonoBehaviour
 
 	void OnEnable()
 	{
+		InitAction();
 		if (interaction == INTERACTION.ENABLE)
 		{
-			InitAction();
 			Action();
 		}
 	}

@@ -50,6 +50,10 @@ public class ActionTests
 		Vector3 halted = go.transform.localPosition;
 		Play.Wait(0.5f);
 		Assert.Equal(halted, go.transform.localPosition);
+		// Enabled again, it is back in its first pose.
+		go.SetActive(false);
+		go.SetActive(true);
+		Assert.Equal(new Vector3(1, 2, 3), go.transform.localPosition);
 	}
 
 	[Fact]

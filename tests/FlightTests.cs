@@ -186,6 +186,12 @@ public class FlightTests
 
 		Play.Wait(7.5f);
 		Assert.All(Play.Slots, s => Assert.Same(s.GetChild(0), Play.Variant(s)));
+		// The repair of the new round starts with its ship back in place.
+		Play.Assemble(Play.Search());
+		Play.Feed();
+		Play.Tap(Play.Fix.Btn_FIX);
+		Assert.Equal(new Vector3(0, 0, 150), FixUFOManager.inst.tUFO.transform.position);
+		Assert.False(FixUFOManager.inst.Wall_left.isPlay);
 	}
 
 	[Fact]
