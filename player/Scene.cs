@@ -28,11 +28,6 @@ public static class Scene
 		return go;
 	}
 
-	static T Add<T>(GameObject go) where T : Component
-	{
-		return go.AddComponent<T>();
-	}
-
 	static tk2dSprite Sprite(GameObject go, string name)
 	{
 		return Sprite<tk2dSprite>(go, name);
@@ -129,7 +124,7 @@ public static class Scene
 	{
 		GameObject ship = Obj(name, scene, 0, 0, 150);
 		Sprite(ship, "ship");
-		Add<InterActionPlay>(ship);
+		ship.AddComponent<InterActionPlay>();
 		Controller(ship);
 		Move(ship, new Vector3(0, flyTo, 150), 2f);
 		Audio(ship, Clip("ufo_engine", 2f));
@@ -141,10 +136,10 @@ public static class Scene
 		{
 			GameObject lamp = Obj("Light" + i, lights.transform, i * 4 - 4, 0, 0);
 			Sprite(lamp, "light");
-			lamps.Add(Add<Renderer>(lamp));
+			lamps.Add(lamp.AddComponent<Renderer>());
 			lamps[i].enabled = false;
 		}
-		Add<UFO_Light>(lights).BodyLight = lamps.ToArray();
+		lights.AddComponent<UFO_Light>().BodyLight = lamps.ToArray();
 		return ship;
 	}
 
@@ -189,13 +184,13 @@ public static class Scene
 
 		// Always there: the background camera, the pointer dispatcher and the managers.
 		GameObject bgCamera = Obj("BGCamera", null, 0, 0, -100, true, "MainCamera");
-		Add<Camera>(bgCamera);
-		Add<tk2dUIManager>(Obj("tk2dUIManager", null, 0, 0, 0));
+		bgCamera.AddComponent<Camera>();
+		Obj("tk2dUIManager", null, 0, 0, 0).AddComponent<tk2dUIManager>();
 
 		GameObject mainObject = Obj("MainManager", null, 0, 0, 0);
 		AudioSource music = Audio(mainObject);
 		music.loop = true;
-		MainManager main = Add<MainManager>(mainObject);
+		MainManager main = mainObject.AddComponent<MainManager>();
 		main.TitleBGM = Clip("title_bgm", 30f);
 		main.PlayBGM = Clip("fix_bgm", 30f);
 		main.GameBGM = Clip("game_bgm", 30f);
@@ -204,7 +199,7 @@ public static class Scene
 
 		GameObject eatAudioObject = Obj("EatAudioManager", null, 0, 0, 0);
 		Audio(eatAudioObject);
-		EatAudioManager eatAudio = Add<EatAudioManager>(eatAudioObject);
+		EatAudioManager eatAudio = eatAudioObject.AddComponent<EatAudioManager>();
 		eatAudio.EatClip = Clips("can", 2, 0.5f);
 		eatAudio.EatEndClip = Clips("burp", 2, 0.5f);
 		eatAudio.BottleClip = Clip("bottle", 0.5f);
@@ -212,22 +207,22 @@ public static class Scene
 		eatAudio.Catch = Clip("catch", 0.3f);
 		eatAudio.Hungry = Clip("hungry", 1f);
 
-		DecoManager decoManager = Add<DecoManager>(Obj("DecoManager", null, 0, 0, 0));
+		DecoManager decoManager = Obj("DecoManager", null, 0, 0, 0).AddComponent<DecoManager>();
 		GameObject recycle = Obj("RecycleManager", null, 0, 0, 0);
 		GameObject[] suction = new GameObject[3];
 		for (int i = 0; i < 3; i++) suction[i] = Effect("Such_Eff", recycle.transform, 0, 0, 0);
-		Add<RecycleManager>(recycle).SuchEffect = suction;
+		recycle.AddComponent<RecycleManager>().SuchEffect = suction;
 
 		// Backgrounds.
 		GameObject sky = Obj("SkyBG", null, 0, 0, 400, false);
 		Sprite(sky, "sky");
-		Add<Renderer>(sky);
-		Add<BG_Offset>(sky);
+		sky.AddComponent<Renderer>();
+		sky.AddComponent<BG_Offset>();
 		GameObject space = Obj("SpaceBG", null, 0, 0, 400, false);
 		Sprite(space, "space");
 		Transform[] stars = new Transform[8];
 		for (int i = 0; i < stars.Length; i++) stars[i] = Sprite(Obj("Star", space.transform, 0, 0, -1), "star").transform;
-		StarPos starPos = Add<StarPos>(space);
+		StarPos starPos = space.AddComponent<StarPos>();
 		starPos.BG_Star = stars;
 		starPos.ScreenY_min = -1;
 		GameObject adddung = Obj("ADDDUNG", null, 0, 16, 50, false);
@@ -239,7 +234,7 @@ public static class Scene
 		// Title.
 		GameObject title = Obj("Title", null, 0, 0, 0);
 		Sprite(Obj("Logo", title.transform, 0, 6, 100), "title");
-		TitleManager titleManager = Add<TitleManager>(title);
+		TitleManager titleManager = title.AddComponent<TitleManager>();
 		titleManager.Btn = Obj("Btn", title.transform, 0, -10, 90, false);
 		Sprite(titleManager.Btn, "btn_start");
 		Button(titleManager.Btn, title, "Btn_Start", 10, 4);
@@ -248,7 +243,7 @@ public static class Scene
 
 		// Prologue: the UFO flies toward Earth.
 		GameObject prolog = Obj("PrologScene", null, 0, 0, 0, false);
-		Add<PrologManager>(prolog);
+		prolog.AddComponent<PrologManager>();
 		GameObject earth = Obj("Earth", prolog.transform, 25, 12, 60);
 		Sprite(earth, "earth");
 		GameObject ufo = Obj("UFO", prolog.transform, -25, -12, 50);
@@ -256,9 +251,9 @@ public static class Scene
 		Controller(ufo, INTERACTION.ENABLE);
 		Move(ufo, new Vector3(20, 9, 50), 5f);
 		Audio(ufo, Clip("ufo_fly", 2f));
-		UFO prologUFO = Add<UFO>(ufo);
+		UFO prologUFO = ufo.AddComponent<UFO>();
 		prologUFO.Earth = earth.transform;
-		prologUFO.UFOParticle = Add<ParticleEmitter>(Obj("Particle", ufo.transform, -3, 0, 1));
+		prologUFO.UFOParticle = Obj("Particle", ufo.transform, -3, 0, 1).AddComponent<ParticleEmitter>();
 		main.PrologScene = prolog;
 
 		BuildFixScene(main, bgCamera);
@@ -271,19 +266,19 @@ public static class Scene
 	static void BuildFixScene(MainManager main, GameObject bgCamera)
 	{
 		GameObject fix = Obj("FixScene", null, 0, 0, 0, false);
-		FixManager manager = Add<FixManager>(fix);
+		FixManager manager = fix.AddComponent<FixManager>();
 		main.FixScene = fix;
 		Transform t = fix.transform;
 
 		GameObject subCamera = Obj("SubCamera", t, 0, 40, -100, false);
-		Add<Camera>(subCamera);
+		subCamera.AddComponent<Camera>();
 		Controller(subCamera, INTERACTION.ENABLE);
 		Move(subCamera, new Vector3(0, 0, -100), 2f);
 		manager.SubCamera = subCamera;
 
 		GameObject such = Obj("Such", t, 0, 0, 0);
 		Audio(such, Clip("leaf", 0.5f));
-		Such suchScript = Add<Such>(such);
+		Such suchScript = such.AddComponent<Such>();
 		suchScript.LeafSound = Clip("leaf", 0.5f);
 		suchScript.Stone = Clip("stone", 0.5f);
 		suchScript.SuchItem = Clip("such", 0.5f);
@@ -299,7 +294,7 @@ public static class Scene
 			Controller(prop);
 			Move(prop, Vector3.zero, 0.3f);
 			Audio(prop, Clip("rustle", 0.4f));
-			Add<ObjectMove>(prop);
+			prop.AddComponent<ObjectMove>();
 		}
 		for (int i = 3; i < 5; i++)
 		{
@@ -314,7 +309,7 @@ public static class Scene
 		// The robot being fixed: the parts join it, then it is fed.
 		GameObject robotFix = Obj("Robot_FIX", t, 0, 0, 200);
 		Button(robotFix, main.gameObject, "RobotTouch", 12, 20);
-		Add<InterActionPlay>(robotFix);
+		robotFix.AddComponent<InterActionPlay>();
 		Controller(robotFix);
 		Action<ScaleActionScript>(robotFix, 0.2f, LOOPTYPE.pingpong).vTargetScale = new Vector3(1.05f, 1.05f, 1);
 		manager.Robot_FIX = robotFix.transform;
@@ -326,7 +321,7 @@ public static class Scene
 
 		// The outlines, one a part; arms and head are a group over their sprites.
 		GameObject shadow = Obj("Shadow_Robot", t, 0, 0, 190, false);
-		ShadowParts shadowParts = Add<ShadowParts>(shadow);
+		ShadowParts shadowParts = shadow.AddComponent<ShadowParts>();
 		GameObject armL = Obj("ARM_LEFT", shadow.transform, -7, 2, 0);
 		shadowParts.S_ARM_LEFT = Sprite(Obj("arm", armL.transform, 0, 0, 0), "arm_left0");
 		shadowParts.S_ARM_LEFT_HAND = Sprite(Obj("hand", shadowParts.S_ARM_LEFT.transform, 0, -3, 0), "hand_left0");
@@ -358,7 +353,7 @@ public static class Scene
 			slots[s] = Obj(slotNames[s], robot.transform, 0, 0, 0).transform;
 			Transform[] variants = new Transform[2];
 			for (int v = 0; v < 2; v++) variants[v] = Part(s, v, slots[s], targets[s], bgCamera.GetComponent<Camera>());
-			Add<RobotParts>(slots[s].gameObject).PartsCOUNT = variants;
+			slots[s].gameObject.AddComponent<RobotParts>().PartsCOUNT = variants;
 		}
 		main.ArmLeft = slots[0];
 		main.ArmRight = slots[1];
@@ -379,7 +374,7 @@ public static class Scene
 		Action<ScaleActionScript>(menualButton, 0.4f, LOOPTYPE.pingpong).vTargetScale = new Vector3(1.2f, 1.2f, 1);
 		GameObject guide = Obj("Monster_Menual", t, 0, 40, 165, false);
 		Sprite(guide, "menual");
-		manager.Monster_Menual = Add<InterActionPlay>(guide);
+		manager.Monster_Menual = guide.AddComponent<InterActionPlay>();
 		Controller(guide);
 		Move(guide, Vector3.zero, 0.5f);
 		GameObject close = Obj("Btn_X", guide.transform, 14, 10, -5);
@@ -401,10 +396,10 @@ public static class Scene
 			Sprite(drink, drinkNames[i] + "01");
 			Button(drink, null, "", 4, 6);
 			Audio(drink, Clip("pick", 0.3f));
-			Add<EatItem>(drink);
+			drink.AddComponent<EatItem>();
 		}
 		Host.MakePrefab(drinks);
-		Add<EatManager>(Obj("EatManager", t, 0, 0, 0)).pf_EatObject = drinks;
+		Obj("EatManager", t, 0, 0, 0).AddComponent<EatManager>().pf_EatObject = drinks;
 	}
 
 	// A part variant: named as Robot_FIX's children are looked up, tagged Robot, draggable onto its
@@ -416,9 +411,9 @@ public static class Scene
 		float[] y = { 2, 2, 9, 1, -7 };
 		GameObject part = Obj(names[slot], parent, x[slot], y[slot], -20, true, "Robot");
 		Box(part, 6, 6);
-		Add<tk2dUIItem>(part);
+		part.AddComponent<tk2dUIItem>();
 		Audio(part, Clip("attach", 0.5f));
-		AttachItem attach = Add<AttachItem>(part);
+		AttachItem attach = part.AddComponent<AttachItem>();
 		attach.target = target;
 		attach.uiCamera = uiCamera;
 		if (slot < 2)
@@ -469,7 +464,7 @@ public static class Scene
 	{
 		GameObject scene = Obj("FixUFOScene", null, 0, 0, 0, false);
 		Audio(scene, Clip("launch", 2f));
-		FixUFOManager manager = Add<FixUFOManager>(scene);
+		FixUFOManager manager = scene.AddComponent<FixUFOManager>();
 		manager.FixAudioClip = Clips("fix", 2, 0.5f);
 		manager.CatchClip = Clip("catch_tool", 0.3f);
 		main.FixUFOScene = scene;
@@ -522,7 +517,7 @@ public static class Scene
 			GameObject tip = Obj("Tip", tool.transform, tips[i, 0], tips[i, 1], 0);
 			Box(tip, 2, 2, true);
 			Audio(tip);
-			FixMechine mechine = Add<FixMechine>(tip);
+			FixMechine mechine = tip.AddComponent<FixMechine>();
 			mechine.MechineClip = Clip("welder", 1f);
 			mechine.CleanerClip = Clips("cleaner", 2, 1f);
 			mechine.MonkeyClip = Clip("wrench", 1f);
@@ -535,7 +530,7 @@ public static class Scene
 		main.GameScene = scene;
 		Transform t = scene.transform;
 		GameObject gameCamera = Obj("GameCamera", t, 0, 0, -10, true, "MainCamera");
-		Add<Camera>(gameCamera);
+		gameCamera.AddComponent<Camera>();
 
 		GameObject ufo = Obj("UFO", t, 0, -16, 0);
 		Sprite(ufo, "ufo");
@@ -543,7 +538,7 @@ public static class Scene
 		Audio(ufo);
 		Controller(ufo);
 		Rotate(ufo, 0, 0.3f, LOOPTYPE.pingpong);
-		UFO_Move move = Add<UFO_Move>(ufo);
+		UFO_Move move = ufo.AddComponent<UFO_Move>();
 		move.GameCamera = gameCamera.transform;
 		move.BGCamera = bgCamera;
 		move.Fire = Animator(Obj("Fire", ufo.transform, 0, -3, 1), true);
@@ -553,7 +548,7 @@ public static class Scene
 		{
 			GameObject part = Obj("UFO_Part" + i, ufo.transform, i * 3 - 3, 1, -1);
 			Sprite(part, "ufo_part");
-			Add<InterActionPlay>(part);
+			part.AddComponent<InterActionPlay>();
 			Controller(part);
 			Move(part, new Vector3(i * 30 - 30, -60, 0), 1.5f);
 			move.UFO_Parts[i] = part.transform;
@@ -582,7 +577,7 @@ public static class Scene
 			Action<ScaleActionScript>(c, 1f, LOOPTYPE.pingpong);
 			cloud[i] = c.transform;
 		}
-		Add<CloudManager>(Obj("CloudManager", t, 0, 0, 0)).Cloud = cloud;
+		Obj("CloudManager", t, 0, 0, 0).AddComponent<CloudManager>().Cloud = cloud;
 
 		decoManager.DecoItem = new tk2dSprite[3];
 		for (int i = 0; i < 3; i++)
@@ -599,7 +594,7 @@ public static class Scene
 	{
 		GameObject scene = Obj("FixUFOScene2", null, 0, 0, 0, false);
 		Audio(scene, Clip("launch", 2f));
-		FixUFO2 manager = Add<FixUFO2>(scene);
+		FixUFO2 manager = scene.AddComponent<FixUFO2>();
 		manager.FixAudioClip = Clips("fix", 2, 0.5f);
 		main.FixUFOScene2 = scene;
 		Transform t = scene.transform;
@@ -627,7 +622,7 @@ public static class Scene
 			Sprite(fin, "fin");
 			Button(fin, null, "", 5, 5);
 			Audio(fin, Clip("fin_attach", 0.5f));
-			UFOAttachItem attach = Add<UFOAttachItem>(fin);
+			UFOAttachItem attach = fin.AddComponent<UFOAttachItem>();
 			attach.target = slot.transform;
 			attach.uiCamera = bgCamera.GetComponent<Camera>();
 			attach.Catch = Clip("catch", 0.3f);
@@ -639,7 +634,7 @@ public static class Scene
 		GameObject scene = Obj("EndingScene", null, 0, 0, 0, false);
 		main.EndingScene = scene;
 		Transform t = scene.transform;
-		EndingManager manager = Add<EndingManager>(scene);
+		EndingManager manager = scene.AddComponent<EndingManager>();
 		manager.Btn_GoTitle = Obj("Btn_GoTitle", t, 28, -15, 50, false);
 		Sprite(manager.Btn_GoTitle, "btn_title");
 		Button(manager.Btn_GoTitle, scene, "Btn_Title", 8, 4);
@@ -647,7 +642,7 @@ public static class Scene
 		GameObject postCard = Obj("PostCard", t, 5, 0, 150);
 		Sprite(postCard, "postcard");
 		Audio(postCard, Clip("postcard", 1f));
-		manager.PostCard = Add<InterActionPlay>(postCard);
+		manager.PostCard = postCard.AddComponent<InterActionPlay>();
 		Controller(postCard);
 		Rotate(postCard, 5, 0.5f, LOOPTYPE.pingpong);
 
@@ -663,7 +658,7 @@ public static class Scene
 		manager.Deco3 = decoManager.EndingDeco[2].gameObject;
 
 		GameObject recorder = Obj("Recorder", t, 0, 0, 0);
-		AudioTest audioTest = Add<AudioTest>(recorder);
+		AudioTest audioTest = recorder.AddComponent<AudioTest>();
 		audioTest.Btn_Rec = Obj("Btn_Rec", recorder.transform, -28, -15, 50);
 		Sprite(audioTest.Btn_Rec, "btn_rec");
 		Button(audioTest.Btn_Rec, recorder, "BeginRec", 6, 6);

@@ -306,8 +306,7 @@ namespace UnityEngine
 			t.localScale = source.transform.localScale;
 			if ((object)parent != null)
 			{
-				typeof(Transform).GetField("parentTransform", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, parent);
-				parent.children.Add(t);
+				t.Attach(parent);
 			}
 			foreach (Component c in source.components)
 			{

@@ -139,13 +139,10 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null) continue;
-				MethodInfo m = Host.Method(mb.GetType(), methodName, Type.EmptyTypes);
-				if (m == null) continue;
-				object result = m.Invoke(mb, null);
-				if (result is IEnumerator) mb.Run((IEnumerator)result, methodName);
+				if (mb != null) Host.Call(mb, methodName);
 			}
 		}
+
 	}
 
 	public class Component : Object
@@ -218,8 +215,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			MethodInfo m = Host.Method(GetType(), methodName, Type.EmptyTypes);
-			Host.After(time, () => { if (!destroyed) m.Invoke(this, null); });
+			Host.After(time, () => { if (!destroyed) Host.Call(this, methodName); });
 		}
 
 		// The first step runs at once, as in Unity; the rest run in the frame loop.

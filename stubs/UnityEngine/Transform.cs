@@ -35,6 +35,13 @@ namespace UnityEngine
 			}
 		}
 
+		// For a copy being built: joins the parent as it is, with no change of pose or activation.
+		internal void Attach(Transform p)
+		{
+			parentTransform = p;
+			p.children.Add(this);
+		}
+
 		static float Divide(float a, float b) { return b == 0 ? a : a / b; }
 
 		public Transform root { get { return (object)parentTransform == null ? this : parentTransform.root; } }
