@@ -24,7 +24,7 @@ public class ARM_LEFT : MonoBehaviour {
         int randomNumber = 0;
         for (int i = ARM_LEFTCOUNT.Length; i > 1; i--)
         {
-            randomNumber = Random.Range(0, ARM_LEFTCOUNT.Length) % i;
+            randomNumber = Random.Range(0, i);
 			
             temporary = array[randomNumber];
             array[randomNumber] = array[i - 1];

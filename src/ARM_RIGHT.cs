@@ -23,7 +23,7 @@ public class ARM_RIGHT : MonoBehaviour {
         int randomNumber = 0;
         for (int i = ARM_RIGHTCOUNT.Length; i > 1; i--)
         {
-            randomNumber = Random.Range(0, ARM_RIGHTCOUNT.Length) % i;
+            randomNumber = Random.Range(0, i);
 			
             temporary = array[randomNumber];
             array[randomNumber] = array[i - 1];

@@ -49,7 +49,7 @@ public class AudioTest : MonoBehaviour {
 		MonoSingleton<MainManager>.inst.audio.Stop();
 		// Non-looping, 5 seconds at 44100 Hz gives 220500 samples, the buffer size BeginPlay
 		// reads.
-		recClip = Microphone.Start("Built-in Microphone" , false, 5, 44100);
+		recClip = Microphone.Start(null , false, 5, 44100);
 
 		Btn_Rec.SetActive(false);
 		

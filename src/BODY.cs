@@ -23,7 +23,7 @@ public class BODY : MonoBehaviour {
         int randomNumber = 0;
         for (int i = BODYCOUNT.Length; i > 1; i--)
         {
-            randomNumber = Random.Range(0, BODYCOUNT.Length) % i;
+            randomNumber = Random.Range(0, i);
 			
             temporary = array[randomNumber];
             array[randomNumber] = array[i - 1];

@@ -40,7 +40,7 @@ public class CloudManager : MonoBehaviour {
 
 			// X is set randomly between -3 and 3 and saved as InitPosition, so the cloud's reset
 			// returns to this new spot.
-			Cloud[i].transform.position = Cloud[i].transform.position.pX(Random.Range(-3f, 3f));
+			Cloud[i].transform.position = Cloud[i].transform.position.sX(Random.Range(-3f, 3f));
 
 			scale_Cloud[i]		= Cloud[i].GetComponent<ScaleActionScript>();
 			Action_Cloud[i]		= Cloud[i].GetComponent<InterActionController>();

@@ -23,7 +23,7 @@ public class FOOT : MonoBehaviour {
         int randomNumber = 0;
         for (int i = FOOTCOUNT.Length; i > 1; i--)
         {
-            randomNumber = Random.Range(0, FOOTCOUNT.Length) % i;
+            randomNumber = Random.Range(0, i);
 			
             temporary = array[randomNumber];
             array[randomNumber] = array[i - 1];

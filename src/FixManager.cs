@@ -208,8 +208,7 @@ public class FixManager : MonoSingleton<FixManager> {
 	}
 	
 	/// <summary>
-	/// For i from Length down to 2, swaps array[i-1] with a lower index. With 4 spots and i = 3,
-	/// Random.Range(0, 4) % 3 maps 0,1,2,3 to 0,1,2,0.
+	/// For i from Length down to 2, swaps array[i-1] with an index below i, each with equal odds.
 	/// </summary>
 	void Suffle ()
 	{
@@ -217,7 +216,7 @@ public class FixManager : MonoSingleton<FixManager> {
         int randomNumber = 0;
         for (int i = HidePos.Length; i > 1; i--)
         {
-            randomNumber = Random.Range(0, HidePos.Length) % i;
+            randomNumber = Random.Range(0, i);
 			
             temporary = array[randomNumber];
             array[randomNumber] = array[i - 1];

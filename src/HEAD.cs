@@ -23,11 +23,10 @@ public class HEAD : MonoBehaviour
     {
         int index = 0;
         int RandomNum = 0;
-        // Fisher-Yates style shuffle of the index array; Range(0, Length) % i keeps the pick below
-        // i, though not with equal odds for every slot.
+        // Fisher-Yates shuffle of the index array; Range(0, i) picks below i with equal odds.
         for (int i = HEADCOUNT.Length; i > 1; i--)
         {
-            RandomNum = UnityEngine.Random.Range(0, HEADCOUNT.Length) % i;
+            RandomNum = UnityEngine.Random.Range(0, i);
             index = array[RandomNum];
             array[RandomNum] = array[i - 1];
             array[i - 1] = index;

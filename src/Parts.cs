@@ -23,9 +23,8 @@ public class Parts : MonoBehaviour
         int RandomNum = 0;
         for (int i = PartsCOUNT.Length; i > 1; i--)
         {
-            // The modulo folds the pick into 0..i-1 so the swap stays inside the unshuffled
-            // prefix.
-            RandomNum = UnityEngine.Random.Range(0, PartsCOUNT.Length) % i;
+            // The pick stays inside the unshuffled prefix 0..i-1.
+            RandomNum = UnityEngine.Random.Range(0, i);
             index = array[RandomNum];
             array[RandomNum] = array[i - 1];
             array[i - 1] = index;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class PrologManager : MonoBehaviour {
 	void Btn_Start() {
+		CancelInvoke ("Btn_Start");
 		MonoSingleton<MainManager>.inst.SpaceBG.SetActive (false);
 		MonoSingleton<MainManager>.inst.SkyBG.SetActive (true);
 		MonoSingleton<MainManager>.inst.PrologScene.SetActive (false);

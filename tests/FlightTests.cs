@@ -106,6 +106,14 @@ public class FlightTests
 		Assert.True(deco.Deco1);
 		Assert.True(deco.GameDeco[0].gameObject.activeSelf);
 		Assert.Contains("sound cloth", Play.Lines);
+
+		// Each new round places the clouds anew, within 3 of the middle.
+		for (int i = 0; i < 8; i++)
+		{
+			main.GameScene.SetActive(false);
+			main.GameScene.SetActive(true);
+		}
+		Assert.All(Play.Children(Play.Child(main.GameScene, "Clouds")), c => Assert.InRange(c.position.x, -3f, 3f));
 	}
 
 	[Fact]
@@ -203,6 +211,8 @@ public class FlightTests
 		AudioTest recorder = Play.Child(main.EndingScene, "Recorder").GetComponent<AudioTest>();
 		Microphone.source = Enumerable.Range(0, 44100 * 6).Select(i => (float)System.Math.Sin(i * 0.05)).ToArray();
 		Microphone.sourceFrequency = 44100;
+		// The phone's microphone goes by a name of its own.
+		Microphone.devices = new[] { "Headset Microphone" };
 		Play.Tap(recorder.Btn_Rec.transform);
 		Assert.False(recorder.Btn_Rec.activeSelf);
 		Assert.False(main.audio.isPlaying);

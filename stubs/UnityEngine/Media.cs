@@ -84,7 +84,8 @@ namespace UnityEngine
 		public static float[] source;
 		public static int sourceFrequency = 44100;
 
-		public static string[] devices { get { return new[] { "Built-in Microphone" }; } }
+		// The host names the microphones; null or "" starts the first, an unknown name none.
+		public static string[] devices = { "Built-in Microphone" };
 
 		public static void GetDeviceCaps(string deviceName, out int minFreq, out int maxFreq)
 		{
@@ -94,6 +95,7 @@ namespace UnityEngine
 
 		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
 		{
+			if (!string.IsNullOrEmpty(deviceName) ? Array.IndexOf(devices, deviceName) < 0 : devices.Length == 0) return null;
 			AudioClip clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false, false);
 			float[] data = new float[clip.samples];
 			for (int i = 0; source != null && i < data.Length; i++)

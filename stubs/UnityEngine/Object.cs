@@ -213,10 +213,16 @@ namespace UnityEngine
 			}
 		}
 
+		readonly List<string[]> invokes = new List<string[]>();
+
 		public void Invoke(string methodName, float time)
 		{
-			Host.After(time, () => { if (!destroyed) Host.Call(this, methodName); });
+			string[] pending = { methodName };
+			invokes.Add(pending);
+			Host.After(time, () => { if (invokes.Remove(pending) && !destroyed) Host.Call(this, methodName); });
 		}
+
+		public void CancelInvoke(string methodName) { invokes.RemoveAll(p => p[0] == methodName); }
 
 		// The first step runs at once, as in Unity; the rest run in the frame loop.
 		internal Coroutine Run(IEnumerator routine, string methodName)
