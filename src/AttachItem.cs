@@ -89,7 +89,7 @@ public class AttachItem : MonoBehaviour
 		{
 			// While a part is not held and its outline is still open, it slides down 0.5 per frame
 			// until y is no longer above -16. From y 0 that takes 32 frames.
-			if (transform.position.y > -16f && this.tag != "Robot" && target.gameObject.activeSelf)
+			if (transform.position.y > -16f && tag != "Robot" && target.gameObject.activeSelf)
 			{
 				transform.position = transform.position.pY( -0.5f);
 			}

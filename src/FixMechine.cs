@@ -14,10 +14,10 @@ public class FixMechine : MonoBehaviour
     {
         if (Other.tag == "Spark" && MonoSingleton<FixUFOManager>.inst.b_Target && transform.parent.name == "FixMechine")
         {
-            if (this.audio != null)
+            if (audio != null)
             {
-                this.audio.clip = MechineClip;
-                this.audio.Play();
+                audio.clip = MechineClip;
+                audio.Play();
             }
 
             MonoSingleton<MainManager>.inst.EyeHappy();
@@ -26,10 +26,10 @@ public class FixMechine : MonoBehaviour
         }
         if (Other.tag == "Dirty" && MonoSingleton<FixUFOManager>.inst.b_Target && transform.parent.name == "Cleaner")
         {
-            if (this.audio != null)
+            if (audio != null)
             {
-                this.audio.clip = CleanerClip[Random.Range(0, CleanerClip.Length)];
-                this.audio.Play();
+                audio.clip = CleanerClip[Random.Range(0, CleanerClip.Length)];
+                audio.Play();
             }
 
             MonoSingleton<MainManager>.inst.EyeHappy();
@@ -38,10 +38,10 @@ public class FixMechine : MonoBehaviour
         }
         if (Other.tag == "Bolt" && MonoSingleton<FixUFOManager>.inst.b_Target && transform.parent.name == "Monkey")
         {
-            if (this.audio != null)
+            if (audio != null)
             {
-                this.audio.clip = MonkeyClip;
-                this.audio.Play();
+                audio.clip = MonkeyClip;
+                audio.Play();
             }
 
             MonoSingleton<MainManager>.inst.EyeHappy();
@@ -63,9 +63,9 @@ public class FixMechine : MonoBehaviour
 
                 // audio.isPlaying is read without a null check, so an AudioSource is needed here
                 // even though other branches check for one.
-                if (this.audio.isPlaying == false)
+                if (audio.isPlaying == false)
                 {
-                    this.audio.Play();
+                    audio.Play();
                 }
 
                 if (!transform.parent.transform.GetComponent<InterActionController>().isPlay)
@@ -83,9 +83,9 @@ public class FixMechine : MonoBehaviour
                 // child.
                 MonoSingleton<RecycleManager>.inst.OnSuching(Other.transform.GetChild(0).position.pZ(-5));
 
-                if (this.audio != null)
+                if (audio != null)
                 {
-                    this.audio.Stop();
+                    audio.Stop();
                 }
 
                 Other.gameObject.SetActive(false);
@@ -99,9 +99,9 @@ public class FixMechine : MonoBehaviour
             {
                 Other.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, Time.fixedDeltaTime / 2);
 
-                if (this.audio.isPlaying == false)
+                if (audio.isPlaying == false)
                 {
-                    this.audio.Play();
+                    audio.Play();
                 }
 
                 if (!transform.parent.transform.GetComponent<InterActionController>().isPlay)
@@ -111,9 +111,9 @@ public class FixMechine : MonoBehaviour
             }
             if (Other.GetComponent<tk2dSprite>().color.a < 0.3f)
             {
-                if (this.audio != null)
+                if (audio != null)
                 {
-                    this.audio.Stop();
+                    audio.Stop();
                 }
 
                 transform.parent.transform.GetComponent<InterActionController>().InitAction();
@@ -131,9 +131,9 @@ public class FixMechine : MonoBehaviour
             {
                 Other.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, Time.fixedDeltaTime / 2);
 
-                if (this.audio.isPlaying == false)
+                if (audio.isPlaying == false)
                 {
-                    this.audio.Play();
+                    audio.Play();
                 }
 
                 if (!transform.parent.transform.GetComponent<InterActionController>().isPlay)
@@ -143,9 +143,9 @@ public class FixMechine : MonoBehaviour
             }
             if (Other.GetComponent<tk2dSprite>().color.a < 0.3f)
             {
-                if (this.audio != null)
+                if (audio != null)
                 {
-                    this.audio.Stop();
+                    audio.Stop();
                 }
 
                 transform.parent.transform.GetComponent<InterActionController>().InitAction();
@@ -169,9 +169,9 @@ public class FixMechine : MonoBehaviour
 
         transform.parent.transform.GetComponent<InterActionController>().InitAction();
 
-        if (this.audio != null)
+        if (audio != null)
         {
-            this.audio.Stop();
+            audio.Stop();
         }
     }
 }

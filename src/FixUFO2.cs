@@ -61,7 +61,7 @@ public class FixUFO2 : MonoSingleton<FixUFO2>
 
         // Takes the shared repaired robot from MainManager; it is reparented under the UFO later.
         t_Robot = MonoSingleton<MainManager>.inst.FixRobot;
-        t_Robot.parent = this.transform;
+        t_Robot.parent = transform;
         t_Robot.collider.enabled = true;
         // Sets the robot's world position before scaling; z 140 is a world depth, not a local
         // offset.
@@ -85,7 +85,7 @@ public class FixUFO2 : MonoSingleton<FixUFO2>
     /// </summary>
     public void UFOCheck()
     {
-        this.audio.PlayOneShot(FixAudioClip[Random.Range(0, FixAudioClip.Length)]);
+        audio.PlayOneShot(FixAudioClip[Random.Range(0, FixAudioClip.Length)]);
 
         MonoSingleton<MainManager>.inst.OneAction();
         int num = 0;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +25,7 @@ public class HEAD : MonoBehaviour
         // Fisher-Yates shuffle of the index array; Range(0, i) picks below i with equal odds.
         for (int i = HEADCOUNT.Length; i > 1; i--)
         {
-            RandomNum = UnityEngine.Random.Range(0, i);
+            RandomNum = Random.Range(0, i);
             index = array[RandomNum];
             array[RandomNum] = array[i - 1];
             array[i - 1] = index;
@@ -48,7 +47,7 @@ public class HEAD : MonoBehaviour
         {
             // X is a random float in the middle third of the half-width, times 3, so it spans
             // roughly ±screenX; Y lands between -17 and -15 with whole-number bounds.
-            HEADPosition[i].transform.position = HEADPosition[i].transform.position.sXY(UnityEngine.Random.Range(-screenX / 3, screenX / 3) * 3, UnityEngine.Random.Range(-17, -15));
+            HEADPosition[i].transform.position = HEADPosition[i].transform.position.sXY(Random.Range(-screenX / 3, screenX / 3) * 3, Random.Range(-17, -15));
         }
     }
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +23,7 @@ public class Parts : MonoBehaviour
         for (int i = PartsCOUNT.Length; i > 1; i--)
         {
             // The pick stays inside the unshuffled prefix 0..i-1.
-            RandomNum = UnityEngine.Random.Range(0, i);
+            RandomNum = Random.Range(0, i);
             index = array[RandomNum];
             array[RandomNum] = array[i - 1];
             array[i - 1] = index;
@@ -46,7 +45,7 @@ public class Parts : MonoBehaviour
         {
             // Bounds are rounded before Random.Range; both are floats, so the float overload runs
             // and X is any value in ±round(screenX/3), doubled.
-            PartsPosition[i].transform.position = PartsPosition[i].transform.position.sXY(UnityEngine.Random.Range(UnityEngine.Mathf.Round(-screenX / 3), UnityEngine.Mathf.Round(screenX / 3)) * 2f, UnityEngine.Random.Range(-17, -15));
+            PartsPosition[i].transform.position = PartsPosition[i].transform.position.sXY(Random.Range(Mathf.Round(-screenX / 3), Mathf.Round(screenX / 3)) * 2f, Random.Range(-17, -15));
         }
     }
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Robot : MonoBehaviour
@@ -14,10 +13,10 @@ public class Robot : MonoBehaviour
     {
         // World x of the right screen edge, minus a 3-unit margin, sets the horizontal scatter
         // range.
-        screenX = UnityEngine.Camera.main.ScreenToWorldPoint(new Vector3(UnityEngine.Screen.width, 0, 0)).x - 3f;
+        screenX = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - 3f;
         for (int i = 0; i < RobotPosition.Length; i++)
         {
-            RobotPosition[i].transform.position = RobotPosition[i].transform.position.sXY(UnityEngine.Random.Range(-screenX, screenX), UnityEngine.Random.Range(-17, -15));
+            RobotPosition[i].transform.position = RobotPosition[i].transform.position.sXY(Random.Range(-screenX, screenX), Random.Range(-17, -15));
         }
     }
 }

@@ -15,11 +15,11 @@ public class RobotParts : MonoBehaviour
         {
             // Resets every variant to 0.7 scale and the Robot tag, since Such changes both when a
             // part is pulled.
-            PartsCOUNT[i].localScale = UnityEngine.Vector3.one.sXY(0.7f, 0.7f);
+            PartsCOUNT[i].localScale = Vector3.one.sXY(0.7f, 0.7f);
             PartsCOUNT[i].tag = "Robot";
             PartsCOUNT[i].gameObject.SetActive(false);
         }
-        PartsNum = UnityEngine.PlayerPrefs.GetInt(base.name);
+        PartsNum = PlayerPrefs.GetInt(name);
         // Advances the saved index with wrap-around; with 3 parts the saved 0 becomes 1, and 2
         // becomes 0. A missing key reads as 0, so the first run shows index 1.
         if (PartsNum < PartsCOUNT.Length - 1)
@@ -30,7 +30,7 @@ public class RobotParts : MonoBehaviour
         {
             PartsNum = 0;
         }
-        UnityEngine.PlayerPrefs.SetInt(base.name, PartsNum);
+        PlayerPrefs.SetInt(name, PartsNum);
         PartsCOUNT[PartsNum].gameObject.SetActive(true);
 
         MonoSingleton<FixManager>.inst.SetPosition(PartsCOUNT[PartsNum]);

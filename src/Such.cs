@@ -14,9 +14,9 @@ public class Such : MonoBehaviour
     {
         // Holding the button (not just a press) keeps hit-testing every frame; it is ignored while
         // the sub camera is shown or FixManager.b_Object is set.
-        if (UnityEngine.Input.GetMouseButton(0) && !MonoSingleton<FixManager>.inst.SubCamera.activeSelf && !MonoSingleton<FixManager>.inst.b_Object)
+        if (Input.GetMouseButton(0) && !MonoSingleton<FixManager>.inst.SubCamera.activeSelf && !MonoSingleton<FixManager>.inst.b_Object)
         {
-            Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // RaycastAll handles every stacked collider under the pointer, not just the nearest.
             RaycastHit[] hits = Physics.RaycastAll(ray, Mathf.Infinity);
 
@@ -28,9 +28,9 @@ public class Such : MonoBehaviour
                     // playing, so holding on a leaf does not restart it.
                     if (hits[i].transform.GetComponent<tk2dSpriteAnimator>().Playing == false)
                     {
-                        if (this.audio.isPlaying == false)
+                        if (audio.isPlaying == false)
                         {
-                            this.audio.Play();
+                            audio.Play();
                         }
                     }
                     hits[i].transform.GetComponent<tk2dSpriteAnimator>().Play();
@@ -46,14 +46,14 @@ public class Such : MonoBehaviour
 
                     MonoSingleton<RecycleManager>.inst.OnSuching(hits[i].transform.position.pZ(2));
 
-                    this.audio.PlayOneShot(SuchItem);
+                    audio.PlayOneShot(SuchItem);
                 }
                 // Eat items are pulled only while FixManager.b_EatObject is set.
                 if (hits[i].collider.tag == "Eat" && MonoSingleton<FixManager>.inst.b_EatObject)
                 {
                     hits[i].collider.tag = "Untagged";
                     hits[i].transform.position = hits[i].transform.position.pZ(-40);
-                    hits[i].transform.localScale = UnityEngine.Vector3.one;
+                    hits[i].transform.localScale = Vector3.one;
 
                     MonoSingleton<RecycleManager>.inst.OnSuching(hits[i].transform.position.pZ(2));
                 }
