@@ -54,7 +54,7 @@ public class AdFrescaXml{
 		XmlNode node      = doc.SelectSingleNode("keys");
 		
 		XmlNode childNode = node.SelectSingleNode(platform);
-		result = childNode.InnerText.ToString();
+		result = childNode.InnerText;
 		
 		return result;
 	}

@@ -30,8 +30,7 @@ public static class AdMobPluginManager
 	}
 	public static void CreateAdmob(AdMobPosition position)
 	{
-		int pos = (int)position;
-		AdMobAndroid.createBanner(AdMobAndroidAd.SmartBanner, (AdMobAdPlacement)pos);
+		AdMobAndroid.createBanner(AdMobAndroidAd.SmartBanner, (AdMobAdPlacement)position);
 		AdMobAndroid.refreshAd();
 	}
 	

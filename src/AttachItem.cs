@@ -115,7 +115,7 @@ public class AttachItem : MonoBehaviour
 	{
 		// Only x and y are compared, so a difference in depth between part and outline does not
 		// block a match.
-		if (Vector2.Distance((Vector2)tMoveTarget.position, (Vector2)target.position) < minDistance)
+		if (Vector2.Distance(tMoveTarget.position, target.position) < minDistance)
 		{
 			if (transform.position != target.position.pZ(-10)) transform.position = target.position.pZ(-10);
 			target.gameObject.SetActive(false);

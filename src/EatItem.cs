@@ -42,7 +42,7 @@ public class EatItem : MonoBehaviour
 		
 		// Camera and target are replaced on every enable, so inspector values for them are not
 		// used.
-		uiCamera = Camera.main.camera;
+		uiCamera = Camera.main;
 		
 		target = MonoSingleton<FixManager>.inst.mouse.transform;
 		
@@ -125,7 +125,7 @@ public class EatItem : MonoBehaviour
 			
 			// b_Eat stays true for the 0.8 s of a sip, so holding the item at the mouth starts
 			// only one sip at a time.
-			if (Vector2.Distance((Vector2)tMoveTarget.position, (Vector2)target.position) < minDistance)
+			if (Vector2.Distance(tMoveTarget.position, target.position) < minDistance)
 			{
 				if (!b_Eat && target.gameObject.activeSelf)
 				{

@@ -127,16 +127,12 @@ public class UFOAttachItem : MonoBehaviour {
 
 	Vector3 Move(Vector3 start, Vector3 end, float timer)
 	{
-		Vector3 difference = end - start;
-		
-		return difference * timer + start;
+		return (end - start) * timer + start;
 	}
 
 	Vector3 Scale(Vector3 start, Vector3 end, float timer)
 	{
-		Vector3 difference = end - start;
-		
-		return difference * timer + start;
+		return (end - start) * timer + start;
 	}
 
 
