@@ -88,16 +88,16 @@ public class FixUFO2 : MonoSingleton<FixUFO2>
         audio.PlayOneShot(FixAudioClip[Random.Range(0, FixAudioClip.Length)]);
 
         MonoSingleton<MainManager>.inst.OneAction();
-        int num = 0;
+        int remainingFins = 0;
         for (int i = 0; i < Ship_Fin.childCount; i++)
         {
             if (Ship_Fin.GetChild(i).gameObject.activeSelf)
             {
-                num++;
+                remainingFins++;
             }
         }
 
-        if (num == 0)
+        if (remainingFins == 0)
         {
             // Hiding the fin root keeps this branch from running again, because an inactive root
             // makes later checks moot.
