@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Copies the sprites of the active robot parts onto a shadow outline and plays a 1.4 s particle
@@ -164,7 +165,7 @@ public class ShadowParts : MonoBehaviour
         Eff_Right = false;
     }
 
-    System.Collections.IEnumerator ParticleLeft()
+    IEnumerator ParticleLeft()
     {
         Eff_Left = true;
         for (int i = 0; i < E_Left.Length; i++)
@@ -178,7 +179,7 @@ public class ShadowParts : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator ParticleRight()
+    IEnumerator ParticleRight()
     {
         Eff_Right = true;
         for (int i = 0; i < E_Right.Length; i++)
@@ -192,7 +193,7 @@ public class ShadowParts : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator ParticleHead()
+    IEnumerator ParticleHead()
     {
         Eff_Head = true;
         for (int i = 0; i < E_Head.Length; i++)
@@ -206,7 +207,7 @@ public class ShadowParts : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator ParticleFoot()
+    IEnumerator ParticleFoot()
     {
         Eff_Foot = true;
         for (int i = 0; i < E_Foot.Length; i++)
@@ -220,7 +221,7 @@ public class ShadowParts : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator ParticleBody()
+    IEnumerator ParticleBody()
     {
         Eff_Body = true;
         for (int i = 0; i < E_Body.Length; i++)
